@@ -1,0 +1,25 @@
+using System;
+using System.Globalization;
+
+
+public    class    CultureInfo    :    System.Globalization.CultureInfo
+{
+  public CultureInfo( Int32 inCulture ):
+   base( inCulture.ToString() )
+  {
+  }
+
+  public CultureInfo( Int32 inCulture, Boolean inUseUserOverride):
+   base( inCulture.ToString() )
+  {
+  }
+
+  /// <summary>
+  /// The new modifier hides the base static method; the name is ignored and the current culture is
+  /// always returned.
+  /// </summary>
+  public static  new  System.Globalization.CultureInfo GetCultureInfo( string inName )
+  {
+   return System.Globalization.CultureInfo.CurrentCulture;
+  }
+}
