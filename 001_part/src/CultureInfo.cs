@@ -5,12 +5,12 @@ using System.Globalization;
 public    class    CultureInfo    :    System.Globalization.CultureInfo
 {
   public CultureInfo( Int32 inCulture ):
-   base( inCulture.ToString() )
+   base( inCulture )
   {
   }
 
   public CultureInfo( Int32 inCulture, Boolean inUseUserOverride):
-   base( inCulture.ToString() )
+   base( inCulture, inUseUserOverride )
   {
   }
 

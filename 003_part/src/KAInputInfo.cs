@@ -43,3 +43,44 @@ public class InputConfig
 	public UIButtonConfig[] _UIConf;
 	public Axis _Axis;
 }
+
+// The types of the config fields above; no file reads their members.
+[System.Serializable]
+public class Values
+{
+}
+
+[System.Serializable]
+public class JoyStickPos
+{
+}
+
+[System.Serializable]
+public class TouchID
+{
+}
+
+[System.Serializable]
+public class SceneGroup
+{
+}
+
+[System.Serializable]
+public class PlatformGroup
+{
+}
+
+[System.Serializable]
+public class AxisConfig
+{
+}
+
+[System.Serializable]
+public class UIButtonConfig
+{
+}
+
+[System.Serializable]
+public class Axis
+{
+}

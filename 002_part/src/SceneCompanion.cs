@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The companion shown in a scene.
+/// </summary>
+public class SceneCompanion : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The help menu of the map.
+/// </summary>
+public class UiHelpMenu : KAUI
+{
+}
