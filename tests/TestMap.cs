@@ -45,6 +45,7 @@ public static class TestMap
     public static ElementMatchLevelManager Reload()
     {
         MapScene.Build();
+        PlayerLoop.RunFrame();
         Assert.True(MapScene.RunFrames(delegate { return ElementMatchLevelManager.pInstance != null && ElementMatchLevelManager.pInstance.pIsReady; }));
         return ElementMatchLevelManager.pInstance;
     }
