@@ -900,7 +900,7 @@ public class ElementMatchLevelManager : ObStatus
 
         int starsRequired = -1;
         EMMapSection currentSection = null;
-        HaveStartsToUnlock(mMapSections[index]._StartLevelIndex - 1, out starsRequired, out currentSection);
+        HaveStartsToUnlock(mMapSections[index]._StartLevelIndex, out starsRequired, out currentSection);
 		ShowBuyPopUp (starsRequired, currentSection);
 	}
 

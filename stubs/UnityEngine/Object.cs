@@ -101,7 +101,7 @@ namespace UnityEngine
 
         private static void CopyFields(Object inSource, Object inCopy, Dictionary<Object, Object> inClones)
         {
-            for (Type type = inSource.GetType(); type.Assembly != typeof(Object).Assembly; type = type.BaseType)
+            for (Type type = inSource.GetType(); type != typeof(MonoBehaviour) && type != typeof(Component); type = type.BaseType)
             {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
