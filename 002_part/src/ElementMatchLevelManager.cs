@@ -981,7 +981,7 @@ public class ElementMatchLevelManager : ObStatus
                 if (OnDataReady != null)
                 {
                     mCurrentServerSaveData._LastUnlockedLevel = 1;
-                    mCurrentServerSaveData._LastUnlockedLevel = 1;
+                    mCurrentServerSaveData._LastPlayedLevel = 0;
                     
                     
                     SaveData();
@@ -1442,12 +1442,12 @@ public class ElementMatchLevelManager : ObStatus
 
     public void LevelReady()
     {
+        // This must stay equal to the number of loads started below: pair data, level unlock,
+        // companion data and level list. The level XML loaded in LoadLevel is not part of this
+        // count and does not decrement it. Offline, no load starts and the map keeps waiting.
+        mDownloadCount = 4; //pair data, level unlock, companion data, level list
         if (UtUtilities.IsConnectedToWWW())
         {
-            // This must stay equal to the number of loads started below: pair data, level unlock,
-            // companion data and level list. The level XML loaded in LoadLevel is not part of this
-            // count and does not decrement it.
-            mDownloadCount = 4; //pair data, level unlock, companion data, level list
             RsResourceManager.Load(_MapUnlockDataXML, new RsResourceEventHandler(LevelUnlockXMLDownloaded));
 
             RsResourceManager.Load(_CompanionDataXML, new RsResourceEventHandler(CompanionDataXMLDownloaded));
