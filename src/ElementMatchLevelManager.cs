@@ -46,7 +46,7 @@ public class ElementMatchLevelManager : ObStatus
 
     public string _StarDataPairDataKey = "StarData";
     public string _DialyBonusLifecountPairDataKey = "DailyBonusLifeCount";
-    public static bool DailyBonusFirstday = true;			// whether the first day of DailBonus.
+    public static bool DailyBonusFirstday = true;			// whether it is the first day of the daily bonus.
     public string _DefaultLifesPairDataKey = "DefaultLifes";
 
     // Unlockables data
@@ -60,8 +60,8 @@ public class ElementMatchLevelManager : ObStatus
     public KASocialShare _SocialDraganUnlockedEventShareData = null;
     public KASocialShare _SocialIslandUnlockedEventShareData = null;
 
-     private string _UnlockedDragonName = null;
-     private string _UnlockedIslandName = null;
+     private string mUnlockedDragonName = null;
+     private string mUnlockedIslandName = null;
      private DateTime lastDate = DateTime.Now;
 
     #region Locale Texts
@@ -173,7 +173,7 @@ public class ElementMatchLevelManager : ObStatus
 
     #region Level Runtime Data
 
-    private bool _DragonUnlocked = false;
+    private bool mDragonUnlocked = false;
     private ElementMatchLevelsData mLevels = null;
     private ThemeData mCurrentTheme = null;
     private ElementMatchLevelProperties mCurrentLevelProperty = null;
@@ -258,16 +258,16 @@ public class ElementMatchLevelManager : ObStatus
             pInstance.mState = State.WAITING_FOR_COMMON_INVENTORY;
             pInstance.pIsReady = false;
 
-            CoCommonLevel _commonlevel = GameObject.FindObjectOfType<CoCommonLevel>();
+            CoCommonLevel commonLevel = GameObject.FindObjectOfType<CoCommonLevel>();
             // The ready check and the cloud click messages must point at the persistent instance,
             // because this copy is gone by the next frame.
-            _commonlevel._CheckReadyStatusList[0] = pInstance.gameObject;
+            commonLevel._CheckReadyStatusList[0] = pInstance.gameObject;
             if (EMMapProgressionManager.pInstance != null)
             {
-                foreach (GameObject _cloud in EMMapProgressionManager.pInstance._Clouds)
+                foreach (GameObject cloud in EMMapProgressionManager.pInstance._Clouds)
                 {
-                    ObCloudClickable _cloudClickable = _cloud.GetComponent<ObCloudClickable>();
-                    _cloudClickable._MessageObject = pInstance.gameObject;
+                    ObCloudClickable cloudClickable = cloud.GetComponent<ObCloudClickable>();
+                    cloudClickable._MessageObject = pInstance.gameObject;
                 }
             }
             Destroy(this);
@@ -287,9 +287,7 @@ public class ElementMatchLevelManager : ObStatus
     /// </summary>
     private void SaveData()
     {
-        string serializedData = null;
-
-        serializedData = UtUtilities.SerializeToXml(mCurrentServerSaveData);
+        string serializedData = UtUtilities.SerializeToXml(mCurrentServerSaveData);
 
         if (!string.IsNullOrEmpty(serializedData))
         {
@@ -372,7 +370,7 @@ public class ElementMatchLevelManager : ObStatus
             
             mPlayerLifeCount = CommonInventoryData.pInstance.GetQuantity(_LifeItemID);
             
-            //check if there any Prevoius Life Timer
+            //check if there is any previous life timer
             string lastgameminimizedDate = PlayerPrefs.GetString(GANE_MINIMIZED);
             // The pref holds "1@<server time>" while the game is minimized and "0" otherwise; see
             // GameMinimized. Coming back within one life period after minimizing costs a life, and
@@ -453,7 +451,7 @@ public class ElementMatchLevelManager : ObStatus
                     {
                         if (inputReader != null)
                         {
-                            (inputReader as System.IDisposable).Dispose();
+                            inputReader.Dispose();
                         }
                     }
                 }
@@ -476,7 +474,7 @@ public class ElementMatchLevelManager : ObStatus
     {
         int starsRequired = 0;
         EMMapSection section = null;
-        bool haveStarsToUnlock = HaveStartsToUnlock(levelIndex, out starsRequired, out section);
+        bool haveStarsToUnlock = HaveStarsToUnlock(levelIndex, out starsRequired, out section);
 
         if (mUnlockCloudMap.ContainsKey(levelIndex))
         {
@@ -491,11 +489,10 @@ public class ElementMatchLevelManager : ObStatus
                 unlockCloud.name = mMapSections[index]._ID.ToString();
                 unlockCloud.transform.position = inPosition + _UnlockCloudOffset;
                 ObCloudClickable cloudClickable = unlockCloud.GetComponent<ObCloudClickable>();
-                int neededStars = mStarData.TotalStars;
-                int availableStars = -1;
-                availableStars = mMapSections[index]._StarsToUnlock;
+                int ownedStars = mStarData.TotalStars;
+                int neededStars = mMapSections[index]._StarsToUnlock;
                 // Shows the stars owned over the stars required, for example "12/30".
-                cloudClickable._StarsText.text = neededStars + "/" + availableStars;
+                cloudClickable._StarsText.text = ownedStars + "/" + neededStars;
                 cloudClickable._MessageObject = gameObject;
                 mUnlockCloudMap.Add(levelIndex, unlockCloud);
                 break;
@@ -525,7 +522,7 @@ public class ElementMatchLevelManager : ObStatus
                     {
                         if (inputReader != null)
                         {
-                            (inputReader as System.IDisposable).Dispose();
+                            inputReader.Dispose();
                         }
                     }
                 }
@@ -596,14 +593,12 @@ public class ElementMatchLevelManager : ObStatus
 							{
 								mCurrentLevelProperty._ItemTimerDelay = new int[level.ItemGoals.Length];
 								
-								int i = 0;
 								foreach(global::ItemGoal obj in mCurrentLevelProperty._ItemGoals)
 								{								
 									// Item drops are spread evenly over the drop window. A window
 									// from 10 to 40 with 5 items gives a DropDelay of 6.
 									obj.DropDelay = (obj.ItemDropTimeEnd - obj.ItemDropTimeStart)/obj.ItemAmount;
 									obj.LastDropTimer = 0;
-									++i;
 								}
 							}
                             // Clouds belong to the map scene being left, so the map is cleared
@@ -623,7 +618,7 @@ public class ElementMatchLevelManager : ObStatus
                     {
                         if (inputReader != null)
                         {
-                            (inputReader as System.IDisposable).Dispose();
+                            inputReader.Dispose();
                         }
                     }
                 }
@@ -657,7 +652,7 @@ public class ElementMatchLevelManager : ObStatus
                         for (int bundleCount = 0; bundleCount < mLevels._Themes[index]._LevelBundles.Length; ++bundleCount)
                         {
                             // The total is the sum of LevelCount over every bundle of every theme.
-                            // HaveStartsToUnlock and SetupUnlockClouds use it as the upper bound.
+                            // HaveStarsToUnlock and SetupUnlockClouds use it as the upper bound.
                             mTotalLevelCount += mLevels._Themes[index]._LevelBundles[bundleCount].LevelCount;
                         }
                     }
@@ -710,8 +705,7 @@ public class ElementMatchLevelManager : ObStatus
 
     public void InstantiateInlands()
     {
-        int i = 0;
-        for (i = 0; i < mLevelBundlesToDownload.Count; ++i)
+        for (int i = 0; i < mLevelBundlesToDownload.Count; ++i)
         {
 			GameObject lvlObjectPrefab = (GameObject)mMapData[mLevelBundlesToDownload[i]];
 			GameObject mapObject = (GameObject)UnityEngine.MonoBehaviour.Instantiate(lvlObjectPrefab);
@@ -770,14 +764,14 @@ public class ElementMatchLevelManager : ObStatus
 
         int starsRequired = -1;
         EMMapSection currentSection = null;
-        bool haveStars = HaveStartsToUnlock(mCurrentServerSaveData._LastUnlockedLevel - 1, out starsRequired, out currentSection);
+        bool haveStars = HaveStarsToUnlock(mCurrentServerSaveData._LastUnlockedLevel - 1, out starsRequired, out currentSection);
         if (haveStars == false)
         {
-            haveStars = HaveStartsToUnlock(mCurrentServerSaveData._LastPlayedLevel - 1, out starsRequired, out currentSection);
+            haveStars = HaveStarsToUnlock(mCurrentServerSaveData._LastPlayedLevel - 1, out starsRequired, out currentSection);
         }
         foreach (KeyValuePair<int, GameObject> objectPair in mUnlockCloudMap)
         {
-            bool cloudHasStars = HaveStartsToUnlock(objectPair.Key, out starsRequired, out currentSection);
+            bool cloudHasStars = HaveStarsToUnlock(objectPair.Key, out starsRequired, out currentSection);
             if (cloudHasStars)
             {
                 objectPair.Value.SetActive(false);
@@ -794,7 +788,7 @@ public class ElementMatchLevelManager : ObStatus
     {
         int starsRequired=-1;
         EMMapSection currentSection = null;
-        bool haveStars = HaveStartsToUnlock(inlevelIndex - 1, out starsRequired, out currentSection);
+        bool haveStars = HaveStarsToUnlock(inlevelIndex - 1, out starsRequired, out currentSection);
         if (haveStars == false)
         {
             ShowBuyPopUp(starsRequired, currentSection);
@@ -834,9 +828,9 @@ public class ElementMatchLevelManager : ObStatus
 
     public void showFBDragonUnlockEventSharePrompt(string unlockedDragonName)
     {
-        _UnlockedDragonName = unlockedDragonName;
+        mUnlockedDragonName = unlockedDragonName;
         string message = _SocialDraganUnlockedEventSharePrompt._Message.GetLocalizedString();
-        message = message.Replace("[[dragonname]]", _UnlockedDragonName); 
+        message = message.Replace("[[dragonname]]", mUnlockedDragonName); 
 
         // The dialog invokes these method names as messages on this object, so renaming FBShare,
         // FBIslandInfoShare or KillGenericDB breaks the buttons.
@@ -846,9 +840,9 @@ public class ElementMatchLevelManager : ObStatus
 
     public void showFBIslandUnlockEventSharePrompt(string unlockedNewIslandName)
     {
-        _UnlockedIslandName = unlockedNewIslandName;
+        mUnlockedIslandName = unlockedNewIslandName;
         string message = _SocialIslandUnlockedEventSharePrompt._Message.GetLocalizedString();
-        message = message.Replace("[[islandname]]", _UnlockedIslandName); 
+        message = message.Replace("[[islandname]]", mUnlockedIslandName); 
 
         ShowGenericDB("PfKAUIGenericDB", message, _SocialIslandUnlockedEventSharePrompt._Title.GetLocalizedString(),
                                          "FBIslandInfoShare", "KillGenericDB", string.Empty, string.Empty);
@@ -863,7 +857,7 @@ public class ElementMatchLevelManager : ObStatus
     void OnFBEventShare(GameObject inObject)
     {
         string inLinkDescription = _SocialDraganUnlockedEventShareData._LinkDescription.GetLocalizedString();
-        inLinkDescription = inLinkDescription.Replace("[[dragonname]]", _UnlockedDragonName);
+        inLinkDescription = inLinkDescription.Replace("[[dragonname]]", mUnlockedDragonName);
         KASocial.Facebook.Share(string.Empty, _SocialDraganUnlockedEventShareData._Link, _SocialDraganUnlockedEventShareData._LinkName.GetLocalizedString(), string.Empty,
                                                   inLinkDescription, _SocialDraganUnlockedEventShareData._Picture);       
     }
@@ -877,7 +871,7 @@ public class ElementMatchLevelManager : ObStatus
     void OnFBIslandEventShare(GameObject inObject)
     {
         string inLinkDescription = _SocialIslandUnlockedEventShareData._LinkDescription.GetLocalizedString();
-        inLinkDescription = inLinkDescription.Replace("[[islandname]]", _UnlockedIslandName);
+        inLinkDescription = inLinkDescription.Replace("[[islandname]]", mUnlockedIslandName);
         KASocial.Facebook.Share(string.Empty, _SocialIslandUnlockedEventShareData._Link, _SocialIslandUnlockedEventShareData._LinkName.GetLocalizedString(), string.Empty,
                                                   inLinkDescription, _SocialIslandUnlockedEventShareData._Picture);
     }
@@ -888,7 +882,7 @@ public class ElementMatchLevelManager : ObStatus
 	void OnClick(GameObject gameObject) 
 	{
         int index = 1;
-        bool result = int.TryParse(gameObject.name.ToString(), out index);
+        bool result = int.TryParse(gameObject.name, out index);
       
         if (result == false) {
             UtDebug.LogError("@@@@@ Failed to parse gameobject name");
@@ -900,7 +894,7 @@ public class ElementMatchLevelManager : ObStatus
 
         int starsRequired = -1;
         EMMapSection currentSection = null;
-        HaveStartsToUnlock(mMapSections[index]._StartLevelIndex, out starsRequired, out currentSection);
+        HaveStarsToUnlock(mMapSections[index]._StartLevelIndex, out starsRequired, out currentSection);
 		ShowBuyPopUp (starsRequired, currentSection);
 	}
 
@@ -924,14 +918,13 @@ public class ElementMatchLevelManager : ObStatus
     public void UpdateCloudText()
     {
         int index = 1;
-        foreach (GameObject _cloud in EMMapProgressionManager.pInstance._Clouds)
+        foreach (GameObject cloud in EMMapProgressionManager.pInstance._Clouds)
         {
-            ObCloudClickable _cloudClickable = _cloud.GetComponent<ObCloudClickable>();
-            int neededStars = mStarData.TotalStars;
-            int availableStars = -1;
-            availableStars = mMapSections[index]._StarsToUnlock;
+            ObCloudClickable cloudClickable = cloud.GetComponent<ObCloudClickable>();
+            int ownedStars = mStarData.TotalStars;
+            int neededStars = mMapSections[index]._StarsToUnlock;
             ++index;
-            _cloudClickable._StarsText.text = neededStars + "/" + availableStars;
+            cloudClickable._StarsText.text = ownedStars + "/" + neededStars;
         }
 
     }
@@ -971,7 +964,7 @@ public class ElementMatchLevelManager : ObStatus
             {
                 if (OnDataReady != null)
                 {
-                    EMLevelMarker[] levelMarkers = FindObjectsOfType<EMLevelMarker>() as EMLevelMarker[];
+                    EMLevelMarker[] levelMarkers = FindObjectsOfType<EMLevelMarker>();
                     mCurrentServerSaveData._LastUnlockedLevel = levelMarkers.Length;
                     OnDataReady(mCurrentServerSaveData._LastUnlockedLevel, mCurrentServerSaveData._LastPlayedLevel);
                 }
@@ -1090,10 +1083,10 @@ public class ElementMatchLevelManager : ObStatus
 	/// </summary>
 	public void RemoveLife(TextParticle.OnClosed onClosed)
     {
-		//Check DailyBonus vilidation
-		int iBouns = ElementMatchLevelManager.pInstance.pPairData.GetIntValue (ElementMatchLevelManager.pInstance._DialyBonusLifecountPairDataKey, 0);
-		if (iBouns > 0) {
-			ElementMatchLevelManager.pInstance.pPairData.SetValueAndSave (ElementMatchLevelManager.pInstance._DialyBonusLifecountPairDataKey, (iBouns - 1).ToString ());
+		// Daily bonus lives are spent first.
+		int bonusLives = ElementMatchLevelManager.pInstance.pPairData.GetIntValue (ElementMatchLevelManager.pInstance._DialyBonusLifecountPairDataKey, 0);
+		if (bonusLives > 0) {
+			ElementMatchLevelManager.pInstance.pPairData.SetValueAndSave (ElementMatchLevelManager.pInstance._DialyBonusLifecountPairDataKey, (bonusLives - 1).ToString ());
 		}
         else if (mPlayerLifeCount > 0) 
         {
@@ -1123,7 +1116,7 @@ public class ElementMatchLevelManager : ObStatus
     public void UpdateLifeTimer()
     {
         mPlayerLifeTimer = ServerTime.pCurrentTime;
-        mPairData.SetValueAndSave(_LifeTimerPairDataKey, ServerTime.pCurrentTime.ToString().ToString());
+        mPairData.SetValueAndSave(_LifeTimerPairDataKey, ServerTime.pCurrentTime.ToString());
     }
 
     /// <summary>
@@ -1228,10 +1221,10 @@ public class ElementMatchLevelManager : ObStatus
 		
 		            if (companionInfo != null)
 		            {
-		                CompanionType[] compTestarray = companionInfo._AvailableCompanions;
-		                for (int j = 0; j < compTestarray.Length; ++j)
+		                CompanionType[] availableCompanions = companionInfo._AvailableCompanions;
+		                for (int j = 0; j < availableCompanions.Length; ++j)
 		                {
-		                    if (index == (int)compTestarray[j])
+		                    if (index == (int)availableCompanions[j])
 		                    {
 		                        AddCompanion(index);
 		                    }
@@ -1298,11 +1291,10 @@ public class ElementMatchLevelManager : ObStatus
         KAWidget companionWidget = _CompanionMenu.DuplicateWidget(templateWidget);
         _CompanionMenu.AddWidget(companionWidget);
 
-        KAWidget buttonWidget = null;
         companionWidget.name = "CompanionID" + i;
         companionWidget = companionWidget.FindChildItem("Companion");
         companionWidget.SetVisibility(true);
-        buttonWidget = companionWidget.FindChildItem("BtnCompanion");
+        KAWidget buttonWidget = companionWidget.FindChildItem("BtnCompanion");
 
         KAWidget companionButton = companionWidget.FindChildItem("IcoCompanion");
         companionButton.SetSprite(_DragonCompanions[i]._CompanionSpriteName);
@@ -1311,17 +1303,17 @@ public class ElementMatchLevelManager : ObStatus
         // The colours in the companion menu use an additional sprite
         compBkgButton.SetSprite(_DragonCompanions[i]._BackgroundSpriteName);
 
-        //all compassion button will store index value as user data
+        //all companion buttons store their index as user data
         buttonWidget.SetUserDataInt(i);
 
         //set highlight flame
         if (mSelectedCompanion == -1)
         {
             mSelectedCompanion = i;
-            KAWidget HighlightFlame = buttonWidget.FindChildItem("IcoCompanionHighlightBkg");
-            if (HighlightFlame != null)
+            KAWidget highlightFlame = buttonWidget.FindChildItem("IcoCompanionHighlightBkg");
+            if (highlightFlame != null)
             {
-                HighlightFlame.SetVisibility(true);
+                highlightFlame.SetVisibility(true);
             }
         }
         // j counts only real boosters, so NO_BOOSTER entries leave no gap in BtnBooster01,
@@ -1364,7 +1356,7 @@ public class ElementMatchLevelManager : ObStatus
                         // number.
                         if (quantity > 0)
                         {
-                            boosterCountText.SetText(string.Empty + CommonInventoryData.pInstance.GetQuantity(_DragonCompanions[i]._Boosters[boosterIndex]._ItemID));
+                            boosterCountText.SetText(quantity.ToString());
                         }
                         else
                         {
@@ -1464,7 +1456,7 @@ public class ElementMatchLevelManager : ObStatus
 	/// enough total stars or owns the section's map booster item. If no section contains the index,
 	/// it returns false with starsRequired still -1 and section left at the last section checked.
 	/// </summary>
-	bool HaveStartsToUnlock(int levelIndex, out int starsRequired, out EMMapSection section)
+	bool HaveStarsToUnlock(int levelIndex, out int starsRequired, out EMMapSection section)
 	{
         starsRequired = -1;
         section = null;
@@ -1630,13 +1622,13 @@ public class ElementMatchLevelManager : ObStatus
             case RsResourceLoadEvent.COMPLETE:
                 if (inObject != null)
                 {
-                    GameObject prefab = (GameObject)inObject as GameObject;
+                    GameObject prefab = (GameObject)inObject;
                     GameObject unlockDragonWidget = (GameObject)GameObject.Instantiate(prefab);
                     UiUnlockedDragonInfo unlockedDragon = unlockDragonWidget.GetComponent<UiUnlockedDragonInfo>(); 
                     if (unlockedDragon != null)
                     {
-                        _UnlockedDragonName = unlockedDragon.mCurrentDragonInfo._Name;
-                        _DragonUnlocked = true;
+                        mUnlockedDragonName = unlockedDragon.mCurrentDragonInfo._Name;
+                        mDragonUnlocked = true;
                         unlockedDragon.ShowDragonUnlockInfo();
                     }
                 }
@@ -1662,12 +1654,12 @@ public class ElementMatchLevelManager : ObStatus
             case RsResourceLoadEvent.COMPLETE:
                 if (inObject != null)
                 {
-                    GameObject prefab = (GameObject)inObject as GameObject;
+                    GameObject prefab = (GameObject)inObject;
                     GameObject unlockIslandWidget = (GameObject)GameObject.Instantiate(prefab);
                     UiUnlockedIslandInfo unlockedIsland = unlockIslandWidget.GetComponent<UiUnlockedIslandInfo>();
                     if (unlockedIsland != null)
                     {
-                        _UnlockedIslandName = unlockedIsland.mCurrentIslandInfo._Name;
+                        mUnlockedIslandName = unlockedIsland.mCurrentIslandInfo._Name;
                         unlockedIsland.ShowIslandUnlockInfo();
                     }
                 }
