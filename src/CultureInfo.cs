@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 
 
-public    class    CultureInfo    :    System.Globalization.CultureInfo
+public class CultureInfo : System.Globalization.CultureInfo
 {
   public CultureInfo( Int32 inCulture ):
    base( inCulture )
@@ -18,7 +18,7 @@ public    class    CultureInfo    :    System.Globalization.CultureInfo
   /// The new modifier hides the base static method; the name is ignored and the current culture is
   /// always returned.
   /// </summary>
-  public static  new  System.Globalization.CultureInfo GetCultureInfo( string inName )
+  public static new System.Globalization.CultureInfo GetCultureInfo( string inName )
   {
    return System.Globalization.CultureInfo.CurrentCulture;
   }
